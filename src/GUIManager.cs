@@ -201,6 +201,7 @@ public class GUIManager : MonoBehaviour {
 		
 	}
 	public void MEDIUMcON(){
+		clip.Play ();
 	}
 
 	public void MEDIUMON(){
