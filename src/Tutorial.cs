@@ -21,14 +21,15 @@ public class Tutorial : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The value stays 0 until T4 saves 1, so a missing key means a first run.
-        inTutorial = PlayerPrefs.GetInt("Tutorial", 0);
 
     }
 
     void Awake()
     {
         instance = this;
+        // Read in Awake, so that LevelManager.Start finds it, whichever Start runs first. The value
+        // stays 0 until T4 saves 1, so a missing key means a first run.
+        inTutorial = PlayerPrefs.GetInt("Tutorial", 0);
     }
 
   public  void T1()

@@ -41,8 +41,9 @@ public class UNLOCKLevel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This runs every frame, so CurrExp grows by UnlockedLevels on each frame. LockedIMages
-        // must hold at least that many entries.
+        // CurrExp is counted afresh each frame from UnlockedLevels. LockedIMages must hold at least
+        // that many entries.
+        GameManager.Instance.CurrExp = 0;
         for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevels", 1); i++)
         {
             GameManager.Instance.CurrExp++;

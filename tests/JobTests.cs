@@ -169,6 +169,8 @@ public class JobTests
         Assert.Equal(":42", scene.Find("MenuCoins").GetComponent<Text>().text);
         Assert.True(Off("LockedIMages0", "LockedIMages1", "LockedIMages2", "PointerImages0", "PointerImages1", "PointerImages3", "lvl1"));
         Assert.True(On("LockedIMages3", "PointerImages2"));
+        Do("wait 0.2");
+        Assert.Equal("GameManager.CurrExp 3", scene.Do("get GameManager.CurrExp"));
         PlayerPrefs.DeleteAll();
         Do("show LockedIMages0", "wait 0.1");
         Assert.True(On("lvl1") && Off("LockedIMages0"));
