@@ -99,7 +99,7 @@ public class LevelManager : MonoBehaviour
             Remainingtime -= Time.deltaTime;
             GameManager.Instance.countdowntext.text = ":" + Remainingtime;
             // Example: a levelTime of 60 with 15 left gives a fill of 0.25.
-            GameManager.Instance.fillimage.fillAmount = Remainingtime / (GameManager.Instance.levelTime);
+            GameManager.Instance.fillimage.fillAmount = Remainingtime / GameManager.Instance.levelTime;
 
 
             if (GameManager.Instance.GamePanel.activeSelf && levelBottles > 0)
